@@ -14,17 +14,16 @@ public class vidas : MonoBehaviour
     void Update()
     {
         if (life < 1){
-            // No null check, so once a heart is destroyed the next frame reaches a destroyed
-            // object and throws.
-            Destroy(hearts[0].gameObject);
+            // A destroyed heart compares equal to null, so it is not reached again.
+            if (hearts[0] != null) Destroy(hearts[0].gameObject);
         }
 
         else if (life < 2){
-            Destroy(hearts[1].gameObject);
+            if (hearts[1] != null) Destroy(hearts[1].gameObject);
         }
 
         else if(life < 3){
-            Destroy(hearts[2].gameObject);
+            if (hearts[2] != null) Destroy(hearts[2].gameObject);
         }
     }
 
