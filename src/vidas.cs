@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Heart display driven by life; life below zero still only reaches the first heart.
+/// Heart display driven by life; every heart above the life left is destroyed.
 /// </summary>
 public class vidas : MonoBehaviour
 {
@@ -18,11 +18,11 @@ public class vidas : MonoBehaviour
             if (hearts[0] != null) Destroy(hearts[0].gameObject);
         }
 
-        else if (life < 2){
+        if (life < 2){
             if (hearts[1] != null) Destroy(hearts[1].gameObject);
         }
 
-        else if(life < 3){
+        if(life < 3){
             if (hearts[2] != null) Destroy(hearts[2].gameObject);
         }
     }

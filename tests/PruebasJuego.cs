@@ -195,7 +195,7 @@ public class PruebasJuego
     }
 
     [Fact]
-    public void Vidas_quita_el_tercer_y_el_segundo_corazon_sin_fallar()
+    public void Vidas_quita_los_corazones_sobre_la_vida_sin_fallar()
     {
         var corazones = new[] { new GameObject("C1"), new GameObject("C2"), new GameObject("C3") };
         var v = (vidas)new GameObject("Vidas").AddComponent(typeof(vidas));
@@ -206,10 +206,11 @@ public class PruebasJuego
         Motor.Cuadro();
         Motor.Cuadro();
         Assert.True(corazones[2] == null && corazones[1] != null);
-        v.TakeDamage(1);
+        // dos vidas de golpe quitan los dos corazones que quedan
+        v.TakeDamage(2);
         Motor.Cuadro();
         Motor.Cuadro();
-        Assert.True(corazones[1] == null && corazones[0] != null);
+        Assert.True(corazones.All(c => c == null));
         Assert.DoesNotContain("Exception", consola.ToString());
     }
 
