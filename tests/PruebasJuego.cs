@@ -205,7 +205,7 @@ public class PruebasJuego
         v.TakeDamage(1);
         Motor.Cuadro();
         Motor.Cuadro();
-        Assert.True(corazones[2] == null && corazones[1] != null);
+        Assert.True(corazones[2] == null && corazones[1] != null && corazones[0] != null);
         // dos vidas de golpe quitan los dos corazones que quedan
         v.TakeDamage(2);
         Motor.Cuadro();
